@@ -45,6 +45,7 @@ namespace ExcelToEcore.Model
         {
             Abstract = isAbstract;
             Interface = isInterface;
+            SupertypeName = supertype == null ? null : supertype.Name;
             Supertype = supertype;
 
             References = new List<EUReference>();
