@@ -11,7 +11,7 @@ namespace ExcelToEcore.Tests
     {
         private static readonly XNamespace Xmi = "http://schema.omg.org/spec/XMI/2.1";
         private const string EXAMPLE_PATH = "C:\\GP\\_MUL\\FenroNix\\Code\\ExcelToEcore\\TestData\\Workflow_Markmale.xlsx_PP.xmi";
-        private const string PLACEHOLDER_LINE = "     ge = cdH.unmask(te, 100, (counter - 1)*300)\n";
+        private static readonly string PLACEHOLDER_LINE = "     ge = cdH.unmask(te, 100, (counter - 1)*300)" + Environment.NewLine;
 
         private readonly DirectoryInfo dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ExcelToEcoreTests", Guid.NewGuid().ToString()));
 
