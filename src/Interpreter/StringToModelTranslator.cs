@@ -345,9 +345,8 @@ namespace ExcelToEcore.Interpreter
             {
                 return retValue;
             }
-            // With fewer than two classes nothing is linked, not even a class that refers to
-            // itself.
-            if (classes.Count() < 2)
+            // Without classes nothing is linked. A lone class can still refer to itself.
+            if (classes.Count() < 1)
             {
                 return retValue;
             }

@@ -26,7 +26,7 @@ namespace ExcelToEcore.Model
         /// Needs at least one literal. The sequence is read twice, once by Count and once by
         /// ToList, so a lazy source is evaluated twice.
         /// </summary>
-        public EUDataTypeEnum(string name, IEnumerable<EUEnumLiteral> literals) : base(name, typeof(Enumerable), true)
+        public EUDataTypeEnum(string name, IEnumerable<EUEnumLiteral> literals) : base(name, typeof(Enum), true)
         {
             if (literals == null)
                 throw new ArgumentNullException("literals");

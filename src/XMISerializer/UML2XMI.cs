@@ -72,6 +72,7 @@ namespace ExcelToEcore.XMISerializer
             writer.Close();
 
             bool loop = true;
+            int attempts = 0;
             while (loop)
             {
                 try
@@ -90,10 +91,14 @@ namespace ExcelToEcore.XMISerializer
                 }
                 catch (IOException)
                 {
-                    // Retries every 500 ms until both the read and the write succeed. xmi_file
-                    // stays null meanwhile.
+                    // Retries every 500 ms until both the read and the write succeed, and throws
+                    // after the 20th failed try. xmi_file stays null meanwhile.
                     Thread.Sleep(500);
                     xmi_file = null;
+                    if (++attempts == 20)
+                    {
+                        throw;
+                    }
                 }
             }
         }
@@ -171,7 +176,12 @@ namespace ExcelToEcore.XMISerializer
 
                         File.WriteAllText(macro_path, text);
                     }
-                    catch (IOException) { }
+                    catch (IOException)
+                    {
+                        // Like a failed copy above, a failed edit stops here, so the tool never
+                        // opens an unpatched macro.
+                        throw;
+                    }
                     
                     var p = new ExternalProcess();
                     string loc1 = "/select,\"" + macro_path + "\"";
@@ -291,16 +301,16 @@ namespace ExcelToEcore.XMISerializer
         /// <summary>
         /// Uses the first and last three characters of each end type name. For example, Customer to
         /// Invoice with NONE gives "Cus.mer-Inv.ice(Referenz)". A name shorter than 3 characters
-        /// throws ArgumentOutOfRangeException. At most 7+1+7+12 = 27 characters, within the 31
+        /// stands whole on both sides of the dot. At most 7+1+7+12 = 27 characters, within the 31
         /// Excel allows for a sheet name.
         /// </summary>
         private static string AssociationToTableName(SimpleAssociation association)
         {
             var owned = association.OwnedEnd.EndType.Name;
-            string owned_conv = owned.Substring(0, 3) + "." + owned.Substring(owned.Length - 3, 3);
+            string owned_conv = owned.Substring(0, Math.Min(3, owned.Length)) + "." + owned.Substring(Math.Max(0, owned.Length - 3));
 
             var other = association.OtherEnd.EndType.Name;
-            string other_conv = other.Substring(0, 3) + "." + other.Substring(other.Length - 3, 3);
+            string other_conv = other.Substring(0, Math.Min(3, other.Length)) + "." + other.Substring(Math.Max(0, other.Length - 3));
 
             // Only the other end's aggregation type is part of the name.
             return owned_conv + "-" + other_conv + "(" + AssociatonTypeToString(association.OtherEndType) + ")";

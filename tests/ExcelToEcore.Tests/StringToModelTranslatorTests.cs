@@ -90,7 +90,7 @@ namespace ExcelToEcore.Tests
         }
 
         [Fact]
-        public void Links_ToUnknownClassesAreSkipped_AndALoneClassLinksNothing()
+        public void Links_ToUnknownClassesAreSkipped_AndALoneClassLinksToItself()
         {
             var table = new List<List<string>>
             {
@@ -105,9 +105,8 @@ namespace ExcelToEcore.Tests
             Assert.Equal(AggregationType.SHARED, associations.Single().OtherEndType);
 
             var alone = new List<List<string>> { Specification.Header(), Specification.Row(name: "A", reference: "A") };
-            (var single, var none) = StringToModelTranslator.Translate(alone);
-            Assert.Single(single);
-            Assert.Empty(none);
+            (var single, var self) = StringToModelTranslator.Translate(alone);
+            Assert.Same(single.Single(), self.Single().OtherEnd.EndType);
         }
 
         [Fact]
