@@ -74,8 +74,6 @@ namespace ExcelToEcore.Interpreter
             // contain no umlauts, so header matching is unaffected.
             ReplaceUmlaut(input);
 
-            int rows = input.Count;
-            int columns = input[0].Count;
             int headerrows = 0;
             bool headerfound = false;
             // The header is the first row whose first EXPECTED_HEADER.Count cells are all

@@ -268,7 +268,7 @@ namespace ExcelToEcore.XMISerializer
                             class_col.Add(att_.Name);
                         }
 
-                        excel.SendRangeToExcel(class_.Name, new List<List<string>> { class_pre }, true, true, ref cellMap, 2, 2, new System.Collections.Generic.List<int> { 255, 255, 240, 72 });
+                        excel.SendRangeToExcel(class_.Name, new List<List<string>> { class_pre }, true, true, ref cellMap, 2, 2, new List<int> { 255, 255, 240, 72 });
                         excel.SendRangeToExcel(class_.Name, new List<List<string>> { class_col }, true, true, ref cellMap, 4, 2);
                     }
 
