@@ -121,7 +121,7 @@ namespace ExcelToEcore.Interpreter
         {
             if (input == null)
             {
-                throw new ArgumentNullException("input");
+                throw new ArgumentNullException(nameof(input));
             }
             if (input.Count == 0)
             {

@@ -58,10 +58,10 @@ namespace ExcelToEcore.Model
         public static EUAttribute CreateEnumAttribute(string name, string nameEnum, Dictionary<int, string> literals, EUClass containingClass, int lowerBound = 1, int upperBound = 1)
         {
             if (literals == null)
-                throw new ArgumentNullException(string.Format("Input parameter {0} cannot be NULL!", "literals"));
+                throw new ArgumentNullException(string.Format("Input parameter {0} cannot be NULL!", nameof(literals)));
 
             if (literals.Count == 0)
-                throw new ArgumentException(string.Format("{0} should contain at least one literal!", "literals"));
+                throw new ArgumentException(string.Format("{0} should contain at least one literal!", nameof(literals)));
 
             bool many = upperBound > 1;
 

@@ -29,10 +29,10 @@ namespace ExcelToEcore.Model
         public EUDataTypeEnum(string name, IEnumerable<EUEnumLiteral> literals) : base(name, typeof(Enum), true)
         {
             if (literals == null)
-                throw new ArgumentNullException("literals");
+                throw new ArgumentNullException(nameof(literals));
 
             if (literals.Count() == 0)
-                throw new ArgumentException(string.Format("Empty {0}!", "literals"));
+                throw new ArgumentException(string.Format("Empty {0}!", nameof(literals)));
 
             Literals = literals.ToList();
         }

@@ -19,7 +19,7 @@ namespace ExcelToEcore.Model
             : base(name, type, ordered, unique, many, required, container, changeable, isVolatile, transient, defaultValueLiteral, unsettable, derived, lowerBound, upperBound)
         {
             if (referenceType == null)
-                throw new ArgumentNullException(string.Format("The reference must have a type: {0}!", "referenceType"));
+                throw new ArgumentNullException(string.Format("The reference must have a type: {0}!", nameof(referenceType)));
 
             this.IsContainment = isContained;
             this.IsContainer = isContainer;
