@@ -159,29 +159,20 @@ namespace ExcelToEcore.XMISerializer
                     string macro_path = Path.Combine(dir.FullName, macro.Name);
                     File.Copy(macro.FullName, macro_path, true);
 
-                    try
-                    {
-                        string text = File.ReadAllText(macro_path);
-                        // Points the macro at the copied XMI. Forward slashes keep the path
-                        // literal free of backslash escapes inside Python.
-                        text = text.Replace("C:\\GP\\_MUL\\FenroNix\\Code\\ExcelToEcore\\TestData\\Workflow_Markmale.xlsx_PP.xmi", xmi_path.Replace("\\", "/"));
+                    string text = File.ReadAllText(macro_path);
+                    // Points the macro at the copied XMI. Forward slashes keep the path
+                    // literal free of backslash escapes inside Python.
+                    text = text.Replace("C:\\GP\\_MUL\\FenroNix\\Code\\ExcelToEcore\\TestData\\Workflow_Markmale.xlsx_PP.xmi", xmi_path.Replace("\\", "/"));
 
-                        if (!string.IsNullOrEmpty(LayoutingCode))
-                        {
-                            text = text.Replace(LayoutingCodePlaceholder, LayoutingCode);
-                            // The layout is applied once. A second open falls back to the
-                            // placeholder layout unless CalculateDiagramLayout runs again.
-                            LayoutingCode = string.Empty;
-                        }
-
-                        File.WriteAllText(macro_path, text);
-                    }
-                    catch (IOException)
+                    if (!string.IsNullOrEmpty(LayoutingCode))
                     {
-                        // Like a failed copy above, a failed edit stops here, so the tool never
-                        // opens an unpatched macro.
-                        throw;
+                        text = text.Replace(LayoutingCodePlaceholder, LayoutingCode);
+                        // The layout is applied once. A second open falls back to the
+                        // placeholder layout unless CalculateDiagramLayout runs again.
+                        LayoutingCode = string.Empty;
                     }
+
+                    File.WriteAllText(macro_path, text);
                     
                     var p = new ExternalProcess();
                     string loc1 = "/select,\"" + macro_path + "\"";
